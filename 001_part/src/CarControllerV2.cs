@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CarControllerV2 : MonoBehaviour
+{
+    // CarStart sets this on the selected car only.
+    public bool canControl;
+}
