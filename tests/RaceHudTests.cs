@@ -1,14 +1,16 @@
 using UnityEngine;
 using Xunit;
 
-// The race scene's HUD: carsController_Script, the player's car and a checkpoint.
+// The race scene's HUD: carsController_Script, the player's car and two checkpoints, the first facing along the track.
 public class RaceHudTests : SceneTest
 {
     readonly carsController_Script hud;
+    readonly GameObject player;
 
     public RaceHudTests()
     {
-        new GameObject("PlayerCar") { tag = "Player" };
+        player = new GameObject("PlayerCar") { tag = "Player" };
+        new GameObject("CheckPoint2") { tag = "checkPoints" }.transform.rotation = Quaternion.Euler(0, 180, 0);
         new GameObject("CheckPoint1") { tag = "checkPoints" };
         hud = new GameObject("RaceController").AddComponent<carsController_Script>();
         Frame();
@@ -74,5 +76,16 @@ public class RaceHudTests : SceneTest
     {
         PlayerPrefs.SetInt(state, 1);
         Assert.DoesNotContain(Frame(), line => line.StartsWith("Label"));
+    }
+
+    [Fact]
+    public void FacingAgainstTheFirstCheckpointShowsTheWrongWayWarning()
+    {
+        player.transform.rotation = Quaternion.Euler(0, 180, 0);
+        Assert.Contains("Label (450, 290, 100, 50) Wrong Way", Frame());
+        player.transform.rotation = Quaternion.identity;
+        var lines = Frame();
+        Assert.Contains("Label (450, 290, 100, 50)", lines);
+        Assert.DoesNotContain(lines, line => line.Contains("Wrong Way"));
     }
 }

@@ -113,6 +113,7 @@ public class carsController_Script : MonoBehaviour
         manageCarLaps();
         displayPositions();
         displayLaps();
+        wrongWayIndication();
 
 
     }
@@ -350,6 +351,7 @@ public class carsController_Script : MonoBehaviour
             else
                 GUI.Label(new UnityEngine.Rect(10,290,100,50), positionText , randomTextStyle);
 
+            GUI.Label(new UnityEngine.Rect(450,290,100,50), wrongWayText , randomTextStyle);
 
             GUI.Label(new UnityEngine.Rect(900,290,100,50), lapText , randomTextStyle);
         }
