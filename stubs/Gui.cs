@@ -73,7 +73,7 @@ namespace UnityEngine
     {
         public float fieldOfView = 60;
 
-        public static Camera main => Engine.objects.Where(o => o.activeSelf && o.tag == "MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c);
+        public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c);
 
         // A perspective projection: x and y in pixels from the bottom left, z the depth in front of the camera.
         public Vector3 WorldToScreenPoint(Vector3 position)
