@@ -85,6 +85,11 @@ namespace UnityEngine
             return values.TryGetValue(key, out var value) ? value : 0;
         }
 
+        public static bool HasKey(string key)
+        {
+            return values.ContainsKey(key);
+        }
+
         public static void SetInt(string key, int value)
         {
             values[key] = value;

@@ -68,22 +68,19 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void TheLevelSelectionRelocksLevelsWhenItOpens()
+    public void OpeningTheLevelSelectionKeepsSavedUnlocks()
     {
         for (int level = 2; level <= 8; level++)
         {
             PlayerPrefs.SetInt("Level" + level, 1);
         }
-        Frame();
-        Assert.Equal(1, PlayerPrefs.GetInt("Level2"));
-        menu.Play();
-        Frame();
+        OpenLevelSelection();
         for (int level = 2; level <= 8; level++)
         {
-            Assert.Equal(0, PlayerPrefs.GetInt("Level" + level));
+            Assert.Equal(1, PlayerPrefs.GetInt("Level" + level));
         }
-        Assert.All(unlocked, button => Assert.False(button.activeSelf));
-        Assert.All(locked, button => Assert.True(button.activeSelf));
+        Assert.All(unlocked, button => Assert.True(button.activeSelf));
+        Assert.All(locked, button => Assert.False(button.activeSelf));
     }
 
     [Theory]

@@ -8,9 +8,11 @@ public class MissionSelection_Script : MonoBehaviour
 
 	void Start ()
 	{
-		// Writing 0 to every unlock key relocks levels 2 to 8 whenever this scene starts.
+		// Unlock keys are written as 0 (locked) only on the first start, so saved unlocks stay.
 		setPreferences = 0;
-		SetPrefernce ();
+		if (!PlayerPrefs.HasKey ("Level2")) {
+			SetPrefernce ();
+		}
 		// Unlocked buttons start hidden; LevelHandler reveals each once its key reads 1.
 		for (int i = 0; i < UnLockedButton.Length; i++) {
 			UnLockedButton [i].SetActive (false);
