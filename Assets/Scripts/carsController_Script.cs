@@ -257,11 +257,11 @@ public class carsController_Script : MonoBehaviour
         // A score is checkpoint plus lap offset. For example, lap 2 at checkpoint 15 gives 2400 +
         // 15 = 2415. This beats any lap 1 score as long as checkpoint values stay below 1200.
         player_Postion = player_checkPoint + player_lapCountCheck;
-        positionArray[0] =(object) (enemy1_checkPoint + enemy1_lapCountCheck);
-        positionArray[1] =(object) (enemy2_checkPoint + enemy2_lapCountCheck);
-        positionArray[2] =(object) (enemy3_checkPoint + enemy3_lapCountCheck);
-        positionArray[3] =(object) (enemy4_checkPoint + enemy4_lapCountCheck);
-        positionArray[4] =(object) (enemy5_checkPoint + enemy5_lapCountCheck);
+        positionArray[0] = enemy1_checkPoint + enemy1_lapCountCheck;
+        positionArray[1] = enemy2_checkPoint + enemy2_lapCountCheck;
+        positionArray[2] = enemy3_checkPoint + enemy3_lapCountCheck;
+        positionArray[3] = enemy4_checkPoint + enemy4_lapCountCheck;
+        positionArray[4] = enemy5_checkPoint + enemy5_lapCountCheck;
         positionArray.sort();
         // After the sort, the place tests treat index 4 as the leading rival's score and index 0
         // as the last rival's.
@@ -275,37 +275,37 @@ public class carsController_Script : MonoBehaviour
         // branch matches, and the previous text and stored "PlayerPosition" stay as they were.
         if (player_Postion > num1)
         {
-            positionText =(string)("Pos:" + "1/6");
+            positionText = "Pos:" + "1/6";
            PlayerPrefs.SetInt("PlayerPosition",1);
         }
 
         if (player_Postion < num1 && player_Postion > num2)
         {
-            positionText = (string)("Pos:" + "2/6");
+            positionText = "Pos:" + "2/6";
             PlayerPrefs.SetInt("PlayerPosition", 2);
         }
 
         if (player_Postion < num2 && player_Postion > num3)
         {
-            positionText =(string)( "Pos:" + "3/6");
+            positionText = "Pos:" + "3/6";
             PlayerPrefs.SetInt("PlayerPosition", 3);
         }
 
         if (player_Postion < num3 && player_Postion > num4)
         {
-            positionText =(string)( "Pos:" + "4/6");
+            positionText = "Pos:" + "4/6";
             PlayerPrefs.SetInt("PlayerPosition", 4);
         }
 
         if (player_Postion < num4 && player_Postion > num5)
         {
-            positionText = (string)("Pos:" + "5/6");
+            positionText = "Pos:" + "5/6";
             PlayerPrefs.SetInt("PlayerPosition", 5);
         }
 
         if (player_Postion < num5)
         {
-            positionText = (string)("Pos:" + "6/6");
+            positionText = "Pos:" + "6/6";
             PlayerPrefs.SetInt("PlayerPosition", 6);
         }
     }
@@ -326,7 +326,7 @@ public class carsController_Script : MonoBehaviour
             wrongWayText = "";
         }
         else
-            wrongWayText =(string) "Wrong Way";
+            wrongWayText = "Wrong Way";
     }
 
     public virtual void OnGUI()
