@@ -265,45 +265,45 @@ public class carsController_Script : MonoBehaviour
         positionArray.sort();
         // After the sort, the place tests treat index 4 as the leading rival's score and index 0
         // as the last rival's.
-        var num1 = (int)(positionArray[4]);
-        var num2 = (int)(positionArray[3]);
-        var num3 = (int)(positionArray[2]);
-        var num4 = (int)(positionArray[1]);
-        var num5 = (int)(positionArray[0]);
+        var firstRivalScore = (int)positionArray[4];
+        var secondRivalScore = (int)positionArray[3];
+        var thirdRivalScore = (int)positionArray[2];
+        var fourthRivalScore = (int)positionArray[1];
+        var fifthRivalScore = (int)positionArray[0];
 
         // Each test needs a strict gap on both sides. If the player's score equals a rival's, no
         // branch matches, and the previous text and stored "PlayerPosition" stay as they were.
-        if (player_Postion > num1)
+        if (player_Postion > firstRivalScore)
         {
             positionText = "Pos:" + "1/6";
            PlayerPrefs.SetInt("PlayerPosition",1);
         }
 
-        if (player_Postion < num1 && player_Postion > num2)
+        if (player_Postion < firstRivalScore && player_Postion > secondRivalScore)
         {
             positionText = "Pos:" + "2/6";
             PlayerPrefs.SetInt("PlayerPosition", 2);
         }
 
-        if (player_Postion < num2 && player_Postion > num3)
+        if (player_Postion < secondRivalScore && player_Postion > thirdRivalScore)
         {
             positionText = "Pos:" + "3/6";
             PlayerPrefs.SetInt("PlayerPosition", 3);
         }
 
-        if (player_Postion < num3 && player_Postion > num4)
+        if (player_Postion < thirdRivalScore && player_Postion > fourthRivalScore)
         {
             positionText = "Pos:" + "4/6";
             PlayerPrefs.SetInt("PlayerPosition", 4);
         }
 
-        if (player_Postion < num4 && player_Postion > num5)
+        if (player_Postion < fourthRivalScore && player_Postion > fifthRivalScore)
         {
             positionText = "Pos:" + "5/6";
             PlayerPrefs.SetInt("PlayerPosition", 5);
         }
 
-        if (player_Postion < num5)
+        if (player_Postion < fifthRivalScore)
         {
             positionText = "Pos:" + "6/6";
             PlayerPrefs.SetInt("PlayerPosition", 6);
@@ -318,10 +318,9 @@ public class carsController_Script : MonoBehaviour
   
 
 
-        var num23 = UnityEngine.Vector3.Dot(checkPointsArray[0].transform.forward, playerCar.transform.forward);
         // A non-negative dot product means the two forwards are at most 90 degrees apart. Driving
         // exactly sideways still counts as the right way.
-        if (num23 >= 0)
+        if (UnityEngine.Vector3.Dot(checkPointsArray[0].transform.forward, playerCar.transform.forward) >= 0)
         {
             wrongWayText = "";
         }
