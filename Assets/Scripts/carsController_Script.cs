@@ -9,8 +9,8 @@ public class carsController_Script : MonoBehaviour
 {
     float originalWidth = 1024f;
     float originalHeight = 768f;
-    private UnityEngine.Vector3 scale;
-    public UnityEngine.GUISkin skin;
+    private Vector3 scale;
+    public GUISkin skin;
     public GameObject playerCar;
     public GameObject[] enemyCarArray;
     public UnityScript.Lang.Array positionArray = new UnityScript.Lang.Array();
@@ -61,8 +61,8 @@ public class carsController_Script : MonoBehaviour
     string positionText;
     string lapText;
     string wrongWayText;
-    public UnityEngine.GUIStyle randomTextStyle;
-    public UnityEngine.GUIStyle speedTextStyle;
+    public GUIStyle randomTextStyle;
+    public GUIStyle speedTextStyle;
 
 
     public virtual void Start() 
@@ -95,9 +95,9 @@ public class carsController_Script : MonoBehaviour
         enemy3_Postion = 0;
         enemy4_Postion = 0;
         enemy5_Postion = 0;
-        playerCar = UnityEngine.GameObject.FindWithTag("Player");
+        playerCar = GameObject.FindWithTag("Player");
 
-        checkPointsArray = UnityEngine.GameObject.FindGameObjectsWithTag("checkPoints");
+        checkPointsArray = GameObject.FindGameObjectsWithTag("checkPoints");
         // Element 0 of this order is the reference direction for the wrong-way test.
         checkPointsArray = SortingGO_Script.SortArray(checkPointsArray);
 
@@ -248,7 +248,7 @@ public class carsController_Script : MonoBehaviour
     {
         // The total lap count is the stored level index plus one. For example, level 2 on the
         // first lap reads "Lap:1/3".
-        lapText = "Lap:" + (player_lapCount.ToString() + "/") + (UnityEngine.PlayerPrefs.GetInt("SelectLevel") + 1);
+        lapText = "Lap:" + (player_lapCount.ToString() + "/") + (PlayerPrefs.GetInt("SelectLevel") + 1);
     }
 
     public virtual void displayPositions()
@@ -320,7 +320,7 @@ public class carsController_Script : MonoBehaviour
 
         // A non-negative dot product means the two forwards are at most 90 degrees apart. Driving
         // exactly sideways still counts as the right way.
-        if (UnityEngine.Vector3.Dot(checkPointsArray[0].transform.forward, playerCar.transform.forward) >= 0)
+        if (Vector3.Dot(checkPointsArray[0].transform.forward, playerCar.transform.forward) >= 0)
         {
             wrongWayText = "";
         }
@@ -346,13 +346,13 @@ public class carsController_Script : MonoBehaviour
         {
             // Shows first place until a place has been worked out.
             if(positionText == null)
-               GUI.Label(new UnityEngine.Rect(10,290,100,50), "Pos:" +"1/6" , randomTextStyle);
+               GUI.Label(new Rect(10,290,100,50), "Pos:" +"1/6" , randomTextStyle);
             else
-                GUI.Label(new UnityEngine.Rect(10,290,100,50), positionText , randomTextStyle);
+                GUI.Label(new Rect(10,290,100,50), positionText , randomTextStyle);
 
-            GUI.Label(new UnityEngine.Rect(450,290,100,50), wrongWayText , randomTextStyle);
+            GUI.Label(new Rect(450,290,100,50), wrongWayText , randomTextStyle);
 
-            GUI.Label(new UnityEngine.Rect(900,290,100,50), lapText , randomTextStyle);
+            GUI.Label(new Rect(900,290,100,50), lapText , randomTextStyle);
         }
         // Restoring the matrix keeps later GUI drawing from inheriting this scale.
         GUI.matrix = svMat; // restore matrix
