@@ -118,7 +118,6 @@ namespace UnityEngine
         public Transform parent;
 
         public Vector3 forward => rotation * new Vector3(0, 0, 1);
-        public Transform root => parent ? parent.root : this;
 
         public Vector3 TransformDirection(Vector3 direction)
         {

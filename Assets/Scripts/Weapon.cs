@@ -407,7 +407,6 @@ public class Weapon : MonoBehaviour
 
     void RecoilRecovery()
     {
-        Vector3 input = transform.root.transform.forward;
         if (initRecoilSpeed < recoilSpeed)
         {
             newDirCam = Head.transform.forward + new Vector3(0, recoilVertical / 2, 0);
